@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -21,6 +22,84 @@ public static class Scenes
         Driver.AddScene("GameOver", () => Menu<GameOverMenu>("GameOverMenu"));
         Driver.AddScene("Main", () => Menu<MainMenuHandler>("MainMenu"));
         Driver.AddScene("Exit", () => Menu<ExitMenu>("ExitMenu"));
+        Driver.AddScene("Level", AirCombat);
+    }
+
+    static void AirCombat()
+    {
+        GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
+        camera.AddComponent<Camera>();
+        camera.transform.position = new Vector3(0, 0, -100);
+
+        GameObject explosion = new GameObject("Explosion");
+        explosion.AddComponent<Rigidbody>();
+        explosion.AddComponent<RagdollForce>().startingVelocity = new Vector3(0, 2, 0);
+        GameObject debris = new GameObject("Debris");
+        debris.AddComponent<Rigidbody>();
+        GameObject enemyBullet = Bullet("EnemyBullet");
+        enemyBullet.AddComponent<EnemyBullet>();
+        GameObject rock = new GameObject("Rock");
+        Sphere(rock, 1);
+        rock.AddComponent<SimpleConstantTransform>().rotation = new Vector3(0, 1, 0);
+
+        GameObject player = new GameObject("Player") { tag = "Player" };
+        Player pilot = Add<Player>(player);
+        Add<AdmobManager>(player);
+        player.AddComponent<Rigidbody>().isKinematic = true;
+        Sphere(player, 2);
+        pilot.spawnPoint = SpawnPoint(player);
+        pilot.bullet = Driver.Prefab(Bullet("Bullet"));
+        pilot.explosion = Driver.Prefab(explosion);
+        pilot.rock = Driver.Prefab(rock);
+        pilot.enemyFighter = Fighter("EnemyFighter", 1, enemyBullet, explosion, debris);
+        pilot.enemyFighter2 = Fighter("EnemyFighter2", 2, enemyBullet, explosion, debris);
+        pilot.enemyFighter3 = Fighter("EnemyFighter3", 3, enemyBullet, explosion, debris);
+        Driver.Prefab(enemyBullet);
+        Driver.Prefab(debris);
+        foreach (FieldInfo field in typeof(Player).GetFields().Where(f => f.FieldType == typeof(GUIText)))
+            field.SetValue(pilot, new GameObject(field.Name).AddComponent<GUIText>());
+        pilot.lookDirectionArrow = new GameObject("LookDirectionArrow");
+        pilot.waveCompletePlaque = new GameObject("WaveCompletePlaque");
+        pilot.waveCompletePlaque.SetActive(false);
+        pilot.gameOverScreen = new GameObject("GameOverScreen");
+        pilot.gameOverScreen.SetActive(false);
+    }
+
+    static GameObject Bullet(string tag)
+    {
+        GameObject bullet = new GameObject(tag) { tag = tag };
+        bullet.AddComponent<Rigidbody>();
+        Sphere(bullet, 0.5f);
+        return bullet;
+    }
+
+    static GameObject Fighter(string name, int type, GameObject bullet, GameObject explosion, GameObject debris)
+    {
+        GameObject fighter = new GameObject(name) { tag = "Enemy" };
+        EnemyHandler handler = fighter.AddComponent<EnemyHandler>();
+        handler.type = type;
+        handler.enemyBullet = bullet;
+        handler.enemyBullet2 = bullet;
+        handler.explosion = explosion;
+        handler.seriousExplosion = debris;
+        handler.spawnPoint = SpawnPoint(fighter);
+        fighter.AddComponent<Rigidbody>().isKinematic = true;
+        Sphere(fighter, 2);
+        return Driver.Prefab(fighter);
+    }
+
+    /// <summary>A child 4 units ahead on local +z.</summary>
+    static Transform SpawnPoint(GameObject parent)
+    {
+        Transform point = new GameObject("SpawnPoint").transform;
+        point.parent = parent.transform;
+        point.localPosition = new Vector3(0, 0, 4);
+        return point;
+    }
+
+    static void Sphere(GameObject go, float radius)
+    {
+        go.AddComponent<SphereCollider>().radius = radius;
     }
 
     static void Menu<T>(string name) where T : MonoBehaviour, new()

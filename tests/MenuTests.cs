@@ -65,12 +65,7 @@ public class MenuTests
     [Fact]
     public void LockLevelWipesPrefsAndLocksLevelsTwoToTwenty()
     {
-        Driver.Reset();
-        PlayerPrefs.SetInt("Highscore", 900);
-        PlayerPrefs.SetInt("level1:3", 1);
-        Scenes.Register();
-        Driver.LoadScene("Menu");
-        Driver.Frame();
+        Game.Load("Menu", ("Highscore", 900), ("level1:3", 1));
         Assert.False(PlayerPrefs.HasKey("Highscore"));
         Assert.False(PlayerPrefs.HasKey("level1:1"));
         Assert.All(Enumerable.Range(2, 19), l => Assert.Equal(0, PlayerPrefs.GetInt("level1:" + l, -1)));
@@ -129,9 +124,7 @@ public class MenuTests
     [Fact]
     public void MainResumeButtonOffersTheStoredWave()
     {
-        Game.Load("Main");
-        PlayerPrefs.SetInt("CurrentWave", 2);
-        Driver.Frame();
+        Game.Load("Main", ("CurrentWave", 2));
         Assert.Contains("button play2 \"LEVEL3\" 192 648 960 162", Driver.Drawn);
         Assert.Equal(Ad, Game.Click(500, 700).First());
         Assert.Equal(2, PlayerPrefs.GetInt("StartFromWave", -1));

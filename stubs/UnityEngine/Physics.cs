@@ -113,13 +113,16 @@ namespace UnityEngine
 				NavMeshAgent agent = go.GetComponent<NavMeshAgent>();
 				if (agent != null && agent.enabled) agent.Step(dt);
 			}
-			Collider[] colliders = Colliders().ToArray();
+			// Sweep along x: only colliders whose x extents meet are compared.
+			Collider[] colliders = Colliders().OrderBy(c => c.transform.position.x - c.worldRadius).ToArray();
+			Vector3[] at = colliders.Select(c => c.transform.position).ToArray();
+			float[] radius = colliders.Select(c => c.worldRadius).ToArray();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Length; i++)
-				for (int j = i + 1; j < colliders.Length; j++)
+				for (int j = i + 1; j < colliders.Length && at[j].x - radius[j] < at[i].x + radius[i]; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
-					if (Vector3.Distance(a.transform.position, b.transform.position) >= a.worldRadius + b.worldRadius) continue;
+					if (Vector3.Distance(at[i], at[j]) >= radius[i] + radius[j]) continue;
 					(Collider, Collider) pair = Pair(a, b);
 					now.Add(pair);
 					if (touching.Contains(pair)) continue;
