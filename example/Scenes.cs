@@ -23,6 +23,10 @@ public static class Scenes
         Driver.AddScene("Main", () => Menu<MainMenuHandler>("MainMenu"));
         Driver.AddScene("Exit", () => Menu<ExitMenu>("ExitMenu"));
         Driver.AddScene("Level", AirCombat);
+        for (int level = 1; level <= 4; level++)
+            Driver.AddScene("Level0" + level, Hunting);
+        for (int level = 1; level <= 19; level++)
+            Driver.AddScene("Level1." + level, Timed);
     }
 
     static void AirCombat()
@@ -47,7 +51,7 @@ public static class Scenes
         Add<AdmobManager>(player);
         player.AddComponent<Rigidbody>().isKinematic = true;
         Sphere(player, 2);
-        pilot.spawnPoint = SpawnPoint(player);
+        pilot.spawnPoint = Child(player, "SpawnPoint", 4);
         pilot.bullet = Driver.Prefab(Bullet("Bullet"));
         pilot.explosion = Driver.Prefab(explosion);
         pilot.rock = Driver.Prefab(rock);
@@ -56,8 +60,7 @@ public static class Scenes
         pilot.enemyFighter3 = Fighter("EnemyFighter3", 3, enemyBullet, explosion, debris);
         Driver.Prefab(enemyBullet);
         Driver.Prefab(debris);
-        foreach (FieldInfo field in typeof(Player).GetFields().Where(f => f.FieldType == typeof(GUIText)))
-            field.SetValue(pilot, new GameObject(field.Name).AddComponent<GUIText>());
+        Labels<GUIText>(pilot);
         pilot.lookDirectionArrow = new GameObject("LookDirectionArrow");
         pilot.waveCompletePlaque = new GameObject("WaveCompletePlaque");
         pilot.waveCompletePlaque.SetActive(false);
@@ -82,19 +85,90 @@ public static class Scenes
         handler.enemyBullet2 = bullet;
         handler.explosion = explosion;
         handler.seriousExplosion = debris;
-        handler.spawnPoint = SpawnPoint(fighter);
+        handler.spawnPoint = Child(fighter, "SpawnPoint", 4);
         fighter.AddComponent<Rigidbody>().isKinematic = true;
         Sphere(fighter, 2);
         return Driver.Prefab(fighter);
     }
 
-    /// <summary>A child 4 units ahead on local +z.</summary>
-    static Transform SpawnPoint(GameObject parent)
+    /// <summary>The hunting level: a soldier that GameManager places for the saved level.</summary>
+    static void Hunting()
     {
-        Transform point = new GameObject("SpawnPoint").transform;
-        point.parent = parent.transform;
-        point.localPosition = new Vector3(0, 0, 4);
-        return point;
+        GameObject player = Hunter();
+        GameObject soldier = new GameObject("Enemy");
+        Enemy enemy = soldier.AddComponent<Enemy>();
+        enemy.Myself = Child(soldier, "Model", 0);
+        enemy.Myself.gameObject.AddComponent<Animation>();
+        enemy.rotationDamping = 5;
+        soldier.AddComponent<NavMeshAgent>();
+        soldier.AddComponent<Rigidbody>();
+        Sphere(soldier, 1);
+        GameObject gun = Child(soldier, "Gun", 0).gameObject;
+        gun.AddComponent<ParticleSystem>();
+        gun.AddComponent<LineRenderer>();
+        gun.AddComponent<AudioSource>();
+        gun.AddComponent<Light>();
+        GameManager manager = new GameObject("GameManager").AddComponent<GameManager>();
+        manager.Spawner = new GameObject("Spawner");
+        manager.Player = player;
+        manager.Enemy = soldier;
+        Labels<UnityEngine.UI.Text>(manager);
+    }
+
+    /// <summary>The timed level: a guard 40 units in front of the player, facing it.</summary>
+    static void Timed()
+    {
+        Hunter();
+        GameObject time = new GameObject("Time");
+        time.AddComponent<UnityEngine.UI.Text>();
+        time.AddComponent<Timer>();
+        GameObject guard = new GameObject("Guard");
+        guard.transform.position = new Vector3(0, 0, 40);
+        guard.transform.rotation = Quaternion.LookRotation(new Vector3(0, 0, -1));
+        EnemyAttack attack = guard.AddComponent<EnemyAttack>();
+        attack.myself = Child(guard, "Model", 0);
+        attack.myself.gameObject.AddComponent<Animation>();
+        attack.deathClip = new AudioClip { name = "deathClip" };
+        guard.AddComponent<AudioSource>();
+        Sphere(guard, 30);
+        guard.GetComponent<SphereCollider>().isTrigger = true;
+    }
+
+    /// <summary>What both kinds of hunting level hold: the player, the game-over manager, score and quit.</summary>
+    static GameObject Hunter()
+    {
+        GameObject player = new GameObject("Player") { tag = "Player" };
+        PlayerHealth health = player.AddComponent<PlayerHealth>();
+        Sphere(player, 1);
+        player.AddComponent<Rigidbody>().isKinematic = true;
+        GameObject manager = new GameObject("GameOverManager");
+        GameOverManager gameOver = manager.AddComponent<GameOverManager>();
+        gameOver.playerHealth = health;
+        gameOver.Levelup = 20;
+        Add<AdmobManager>(manager);
+        GameObject score = new GameObject("Score");
+        score.AddComponent<UnityEngine.UI.Text>();
+        score.AddComponent<ScoreManager>();
+        GameObject levelUp = new GameObject("LevelUp");
+        levelUp.AddComponent<UnityEngine.UI.Text>();
+        levelUp.AddComponent<LevelUp>();
+        new GameObject("Quit").AddComponent<Shooter>();
+        return player;
+    }
+
+    static Transform Child(GameObject parent, string name, float ahead)
+    {
+        Transform child = new GameObject(name).transform;
+        child.parent = parent.transform;
+        child.localPosition = new Vector3(0, 0, ahead);
+        return child;
+    }
+
+    /// <summary>Gives each label field of the script its own object, named after the field.</summary>
+    static void Labels<L>(Component script) where L : Component, new()
+    {
+        foreach (FieldInfo field in script.GetType().GetFields().Where(f => f.FieldType == typeof(L)))
+            field.SetValue(script, new GameObject(field.Name).AddComponent<L>());
     }
 
     static void Sphere(GameObject go, float radius)

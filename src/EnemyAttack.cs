@@ -29,6 +29,7 @@ public class EnemyAttack : MonoBehaviour
     {
         player = GameObject.FindGameObjectWithTag("Player");
         playerHealth = player.GetComponent<PlayerHealth>();
+        enemyAudio = GetComponent<AudioSource>();
     }
 
 
@@ -75,9 +76,9 @@ public class EnemyAttack : MonoBehaviour
         myself.GetComponent<Animation>().CrossFade("ShootStraight", 0.5f);
 
         RaycastHit hit;
-        // Damage needs health above zero and a forward ray whose first hit has the tag "player";
-        // the tag comparison is case-sensitive.
-        if (playerHealth.currentHealth > 0 && Physics.Raycast(transform.position, transform.forward, out hit) && hit.collider.gameObject.tag == "player")
+        // Damage needs health above zero and a forward ray whose first hit has the player's tag,
+        // "Player"; the tag comparison is case-sensitive.
+        if (playerHealth.currentHealth > 0 && Physics.Raycast(transform.position, transform.forward, out hit) && hit.collider.gameObject.tag == "Player")
         {
             playerHealth.TakeDamage(attackDamage);
             enemyAudio.clip = deathClip;
