@@ -36,6 +36,7 @@ public static class Program
                 case "axis": Driver.SetAxis(args[0], Number(args[1])); return;
                 case "mouse": Driver.SetMouse(Number(args[0]), Number(args[1])); return;
                 case "load": Driver.LoadScene(Key(rest)); return;
+                case "platform": Driver.SetPlatform(Enum.Parse<RuntimePlatform>(rest)); return;
                 case "screen": PrintScreen(); return;
             }
         }
