@@ -74,6 +74,7 @@ public class HuntingTests
         while (Health.currentHealth == 100) Driver.Frame();
         Assert.Equal(90, Health.currentHealth);
         Assert.True(Game.Find<Light>("Gun").enabled && Game.Find<LineRenderer>("Gun").enabled && Game.Find<AudioSource>("Gun").isPlaying);
+        Assert.Equal(-20, Game.Find<LineRenderer>("Gun").GetPosition(1).z);
         Driver.Frame();
         Assert.False(Game.Find<Light>("Gun").enabled);
         Driver.Run(2.5f);
