@@ -35,14 +35,14 @@ public static class Scenes
         camera.AddComponent<Camera>();
         camera.transform.position = new Vector3(0, 0, -100);
 
-        GameObject explosion = new GameObject("Explosion");
+        GameObject explosion = Driver.Prefab(new GameObject("Explosion"));
         explosion.AddComponent<Rigidbody>();
         explosion.AddComponent<RagdollForce>().startingVelocity = new Vector3(0, 2, 0);
-        GameObject debris = new GameObject("Debris");
+        GameObject debris = Driver.Prefab(new GameObject("Debris"));
         debris.AddComponent<Rigidbody>();
         GameObject enemyBullet = Bullet("EnemyBullet");
         enemyBullet.AddComponent<EnemyBullet>();
-        GameObject rock = new GameObject("Rock");
+        GameObject rock = Driver.Prefab(new GameObject("Rock"));
         Sphere(rock, 1);
         rock.AddComponent<SimpleConstantTransform>().rotation = new Vector3(0, 1, 0);
 
@@ -52,14 +52,12 @@ public static class Scenes
         player.AddComponent<Rigidbody>().isKinematic = true;
         Sphere(player, 2);
         pilot.spawnPoint = Child(player, "SpawnPoint", 4);
-        pilot.bullet = Driver.Prefab(Bullet("Bullet"));
-        pilot.explosion = Driver.Prefab(explosion);
-        pilot.rock = Driver.Prefab(rock);
+        pilot.bullet = Bullet("Bullet");
+        pilot.explosion = explosion;
+        pilot.rock = rock;
         pilot.enemyFighter = Fighter("EnemyFighter", 1, enemyBullet, explosion, debris);
         pilot.enemyFighter2 = Fighter("EnemyFighter2", 2, enemyBullet, explosion, debris);
         pilot.enemyFighter3 = Fighter("EnemyFighter3", 3, enemyBullet, explosion, debris);
-        Driver.Prefab(enemyBullet);
-        Driver.Prefab(debris);
         Labels<GUIText>(pilot);
         pilot.lookDirectionArrow = new GameObject("LookDirectionArrow");
         pilot.waveCompletePlaque = new GameObject("WaveCompletePlaque");
@@ -70,7 +68,7 @@ public static class Scenes
 
     static GameObject Bullet(string tag)
     {
-        GameObject bullet = new GameObject(tag) { tag = tag };
+        GameObject bullet = Driver.Prefab(new GameObject(tag) { tag = tag });
         bullet.AddComponent<Rigidbody>();
         Sphere(bullet, 0.5f);
         return bullet;
