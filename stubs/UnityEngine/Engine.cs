@@ -35,7 +35,7 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1;
 	}
 
-	public enum KeyCode { A, D, S, W, Space, Escape, Mouse0, Mouse1 }
+	public enum KeyCode { A, D, S, W, Space, Escape, Mouse1 }
 
 	/// <summary>Keys are held by name ("Space", "joystick button 0") until released.</summary>
 	public static class Input
