@@ -123,7 +123,8 @@ namespace UnityEngine
 			}
 			Drawn.Clear();
 			Send(Behaviours(), "OnGUI");
-			foreach (GameObject go in dying) objects.RemoveAll(o => go.Hierarchy().Contains(o));
+			HashSet<GameObject> gone = new HashSet<GameObject>(dying.SelectMany(go => go.Hierarchy()));
+			objects.RemoveAll(gone.Contains);
 			dying.Clear();
 			time += Time.deltaTime;
 			frame++;
