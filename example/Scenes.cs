@@ -128,8 +128,7 @@ public static class Scenes
         attack.myself.gameObject.AddComponent<Animation>();
         attack.deathClip = new AudioClip { name = "deathClip" };
         guard.AddComponent<AudioSource>();
-        Sphere(guard, 30);
-        guard.GetComponent<SphereCollider>().isTrigger = true;
+        Sphere(guard, 30).isTrigger = true;
     }
 
     /// <summary>What both kinds of hunting level hold: the player, the game-over manager, score and quit.</summary>
@@ -169,9 +168,11 @@ public static class Scenes
             field.SetValue(script, new GameObject(field.Name).AddComponent<L>());
     }
 
-    static void Sphere(GameObject go, float radius)
+    static SphereCollider Sphere(GameObject go, float radius)
     {
-        go.AddComponent<SphereCollider>().radius = radius;
+        SphereCollider sphere = go.AddComponent<SphereCollider>();
+        sphere.radius = radius;
+        return sphere;
     }
 
     static void Menu<T>(string name) where T : MonoBehaviour, new()
