@@ -125,9 +125,10 @@ public class Enemy : MonoBehaviour {
 
 
         gunLine.enabled = true;
-        gunLine.SetPosition(1, transform.position);
+        gunLine.SetPosition(0, transform.position);
         shootRay.origin = transform.position;
         shootRay.direction = transform.forward;
+        gunLine.SetPosition(1, Physics.Raycast(shootRay, out shootHit, range, shootableMask) ? shootHit.point : shootRay.origin + shootRay.direction * range);
     }
 
     public void DisableEffects ()

@@ -9,6 +9,7 @@ public class EnemyAttack : MonoBehaviour
 {
     public Transform myself;
     public int attackDamage = 10;               // The amount of health taken away per attack.
+    public float timeBetweenAttacks = 3f;       // The time between each attack.
     public float chaseStartRange = 200f;
     public float playerDistance;
     public float rotationDamping;
@@ -59,9 +60,10 @@ public class EnemyAttack : MonoBehaviour
         timer += Time.deltaTime;
        
  
-        if (playerInRange)
+        if (playerInRange && timer >= timeBetweenAttacks)
         {
-            // Attack runs on every frame the player stays inside the trigger.
+            // Attack resets the timer, so it runs once every timeBetweenAttacks seconds while the
+            // player stays inside the trigger.
             Attack();
         }
         

@@ -26,7 +26,7 @@ public class ExitMenu : MonoBehaviour {
 	/// </summary>
 	void OnGUI(){
 		if (GUI.Button(new Rect(Screen.width * 0.1f, Screen.height * 0.4f,
-		                        Screen.width * 0.5f,  Screen.height * 0.15f), quit, "Q U I T   G A M E")){
+		                        Screen.width * 0.5f,  Screen.height * 0.15f), new GUIContent("Q U I T   G A M E", quit))){
             // Every button requests an interstitial before acting.
             AdMob.ShowInterstitialAd();
             // Quit runs one second after the ad request, not in the same frame.
@@ -34,7 +34,7 @@ public class ExitMenu : MonoBehaviour {
         }
 		
 		if (GUI.Button(new Rect(Screen.width * 0.1f, Screen.height * 0.6f,
-		                        Screen.width * 0.5f,  Screen.height * 0.15f), back, "P L A Y   G A M E")){
+		                        Screen.width * 0.5f,  Screen.height * 0.15f), new GUIContent("P L A Y   G A M E", back))){
             AdMob.ShowInterstitialAd();
             // The scene name must match one in the build settings.
             Application.LoadLevel("Main");

@@ -149,9 +149,8 @@ public class GameManager : MonoBehaviour
         Int32 complatelvl = GetCurrentLevelFromPrefs();
         complatelvl++;
         PlayerPrefs.SetInt("rbtlvlcomplate", complatelvl);
-        // highScore already holds the stored value read in GetCurrentLevelFromPrefs, so this adds
-        // it to itself: a stored 50 is saved as 100.
-        highScore = highScore + PlayerPrefs.GetInt("High Score", highScore);
+        // The level's score is added to the stored one: a stored 50 and a score of 30 save 80.
+        highScore = currentScore + PlayerPrefs.GetInt("High Score", highScore);
         PlayerPrefs.SetInt("High Score", highScore);
         // Scenes are loaded by name, so that name must be in the build settings.
         Application.LoadLevel("WinLevel");

@@ -41,7 +41,7 @@ public class GameOverManager : MonoBehaviour
                 Application.LoadLevel("GameOver");
             }
         }
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             AdMob.ShowInterstitialAd();
            Application.LoadLevel("World1");

@@ -28,9 +28,9 @@ public class GameOverMenu : MonoBehaviour {
     void Update()
     {
 
-        // GetKey is true on every frame the key is held, so the ad and load calls can repeat until
-        // the scene changes.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame the key goes down, so the ad and load run once per
+        // press.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             AdMob.ShowInterstitialAd();
             Application.LoadLevel("Main");

@@ -25,7 +25,7 @@ public class LevelSelectionScript : MonoBehaviour {
     void Update()
     {
 
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             AdMob.ShowInterstitialAd();
             Application.LoadLevel("Main");

@@ -9,9 +9,6 @@ public class LockLevel : MonoBehaviour {
 
     void Start()
     {
-        // DeleteAll wipes every saved key, progress and high score included, so the HasKey check
-        // below finds nothing.
-        PlayerPrefs.DeleteAll();
         LockLevels();
     }
 

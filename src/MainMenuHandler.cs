@@ -18,7 +18,7 @@ public class MainMenuHandler : MonoBehaviour {
 
 	void OnGUI(){
 		if (GUI.Button(new Rect(Screen.width * 0.1f, Screen.height * 0.4f,
-		                        Screen.width * 0.5f,  Screen.height * 0.15f), play, "LEVEL")){
+		                        Screen.width * 0.5f,  Screen.height * 0.15f), new GUIContent("LEVEL", play))){
             AdMob.ShowInterstitialAd();
             // 0 marks a fresh start from the first wave.
             PlayerPrefs.SetInt("StartFromWave", 0);
@@ -29,7 +29,7 @@ public class MainMenuHandler : MonoBehaviour {
 		// CurrentWave 2 shows "LEVEL3".
 		if (PlayerPrefs.GetInt("CurrentWave", 0) > 0){
 			if (GUI.Button(new Rect(Screen.width * 0.1f, Screen.height * 0.6f,
-			                        Screen.width * 0.5f,  Screen.height * 0.15f), play2, "LEVEL" + (PlayerPrefs.GetInt("CurrentWave", 0) + 1))){
+			                        Screen.width * 0.5f,  Screen.height * 0.15f), new GUIContent("LEVEL" + (PlayerPrefs.GetInt("CurrentWave", 0) + 1), play2))){
                 AdMob.ShowInterstitialAd();
                 // Resume copies the stored wave into StartFromWave before loading.
                 PlayerPrefs.SetInt("StartFromWave", PlayerPrefs.GetInt("CurrentWave", 0));
@@ -38,7 +38,7 @@ public class MainMenuHandler : MonoBehaviour {
 		}
 		
 		if (GUI.Button(new Rect(Screen.width * 0.1f, Screen.height * 0.8f,
-		                        Screen.width * 0.5f,  Screen.height * 0.15f), more, "M O R E   G A M E")){
+		                        Screen.width * 0.5f,  Screen.height * 0.15f), new GUIContent("M O R E   G A M E", more))){
             AdMob.ShowInterstitialAd();
             // Every button here also requests an interstitial first.
             Application.OpenURL("https://play.google.com/store/apps/developer?id=Brimevex+Studios");
@@ -68,7 +68,7 @@ public class MainMenuHandler : MonoBehaviour {
 
 	void Update(){
 		// On Android the back key arrives as Escape and opens the Exit scene.
-		if (Input.GetKey(KeyCode.Escape)){
+		if (Input.GetKeyDown(KeyCode.Escape)){
 			Application.LoadLevel("Exit");
 		}
 	}

@@ -49,9 +49,8 @@ public class MainMenuScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		// GetKey is true on every frame the key is held, so this block runs once per frame of the
-		// press.
-		if (Input.GetKey(KeyCode.Escape))
+		// GetKeyDown is true only on the frame the key goes down, so this block runs once per press.
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			AdMob.ShowInterstitialAd();
 			wantToExit = true;

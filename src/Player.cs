@@ -234,7 +234,7 @@ public class Player : MonoBehaviour {
 			waveTimer -= Time.deltaTime;
 		}
 
-		if (isWaveComplete && waveTimer <= 0)
+		if (isWaveComplete && waveTimer <= 0 && !isGameOver)
 		{
 			isWaveComplete = false;
 			waveTimer = 5;

@@ -39,6 +39,7 @@ public class HuntingTests
     public void HuntingTheTargetStoresTheNextLevelAndHighScoreAndLoadsWinLevel()
     {
         Game.Load("Level02", ("rbtlvlcomplate", 2), ("High Score", 50));
+        Game.Find<GameManager>("GameManager").currentScore = 30;
         GameManager.HuntedCount = 1;
         Driver.Frame();
         Assert.Equal("Level02", Application.loadedLevelName);
@@ -46,7 +47,7 @@ public class HuntingTests
         Driver.Frame();
         Assert.Equal("WinLevel", Application.loadedLevelName);
         Assert.Equal(3, PlayerPrefs.GetInt("rbtlvlcomplate", 0));
-        Assert.Equal(100, PlayerPrefs.GetInt("High Score", 0));
+        Assert.Equal(80, PlayerPrefs.GetInt("High Score", 0));
     }
 
     [Fact]
@@ -74,7 +75,7 @@ public class HuntingTests
         while (Health.currentHealth == 100) Driver.Frame();
         Assert.Equal(90, Health.currentHealth);
         Assert.True(Game.Find<Light>("Gun").enabled && Game.Find<LineRenderer>("Gun").enabled && Game.Find<AudioSource>("Gun").isPlaying);
-        Assert.Equal(-20, Game.Find<LineRenderer>("Gun").GetPosition(1).z);
+        Assert.Equal(new[] { -20f, 80f }, new[] { 0, 1 }.Select(i => Game.Find<LineRenderer>("Gun").GetPosition(i).z));
         Driver.Frame();
         Assert.False(Game.Find<Light>("Gun").enabled);
         Driver.Run(2.5f);
@@ -85,22 +86,27 @@ public class HuntingTests
     }
 
     [Fact]
-    public void TheGuardAttacksWhileThePlayerIsInsideItsTriggerAndOnItsRay()
+    public void TheGuardAttacksEveryThreeSecondsWhileThePlayerIsInsideItsTriggerAndOnItsRay()
     {
         Game.Load("Level1.1");
         Transform player = GameObject.Find("Player").transform;
         AudioSource audio = Game.Find<AudioSource>("Guard");
+        Animation model = Game.Find<Animation>("Model");
         player.position = new Vector3(20, 0, 30);
-        Driver.Frame();
-        Assert.True(Game.Find<Animation>("Model").IsPlaying("ShootStraight"));
+        Driver.Run(2.9f);
+        Assert.False(model.IsPlaying("ShootStraight"));
+        Driver.Run(0.1f);
+        Assert.True(model.IsPlaying("ShootStraight"));
         Assert.Equal(100, Health.currentHealth);
         player.position = new Vector3(0, 0, 15);
-        Driver.Frame();
+        Driver.Run(2.9f);
+        Assert.Equal(100, Health.currentHealth);
+        Driver.Run(0.2f);
         Assert.Equal(90, Health.currentHealth);
         Assert.True(audio.isPlaying);
         Assert.Equal("deathClip", audio.clip.name);
         player.position = new Vector3(0, 0, -10);
-        Driver.Run(0.1f);
+        Driver.Run(3.1f);
         Assert.Equal(90, Health.currentHealth);
     }
 

@@ -63,12 +63,12 @@ public class MenuTests
     }
 
     [Fact]
-    public void LockLevelWipesPrefsAndLocksLevelsTwoToTwenty()
+    public void LockLevelKeepsSavedPrefsAndLocksTheOtherLevelsTwoToTwenty()
     {
         Game.Load("Menu", ("Highscore", 900), ("level1:3", 1));
-        Assert.False(PlayerPrefs.HasKey("Highscore"));
+        Assert.Equal(900, PlayerPrefs.GetInt("Highscore", 0));
         Assert.False(PlayerPrefs.HasKey("level1:1"));
-        Assert.All(Enumerable.Range(2, 19), l => Assert.Equal(0, PlayerPrefs.GetInt("level1:" + l, -1)));
+        Assert.All(Enumerable.Range(2, 19), l => Assert.Equal(l == 3 ? 1 : 0, PlayerPrefs.GetInt("level1:" + l, -1)));
         Assert.False(PlayerPrefs.HasKey("level1:21"));
     }
 

@@ -48,6 +48,7 @@ namespace UnityEngine
 		{
 			Lines.Clear();
 			Input.held.Clear();
+			Input.down.Clear();
 			Input.axes.Clear();
 			Input.mousePosition = Vector3.zero;
 			PlayerPrefs.DeleteAll();
@@ -80,7 +81,7 @@ namespace UnityEngine
 		}
 
 		public static void SetPlatform(RuntimePlatform platform) { Application.platform = platform; }
-		public static void Press(string key) { Input.held.Add(key); }
+		public static void Press(string key) { if (Input.held.Add(key)) Input.down.Add(key); }
 		public static void Release(string key) { Input.held.Remove(key); }
 		public static void SetAxis(string name, float value) { Input.axes[name] = value; }
 		/// <summary>Pixels from the bottom left.</summary>
@@ -89,7 +90,8 @@ namespace UnityEngine
 		/// <summary>One frame with KEY held.</summary>
 		public static void Tap(string key)
 		{
-			bool held = !Input.held.Add(key);
+			bool held = Input.held.Contains(key);
+			Press(key);
 			Frame();
 			if (!held) Release(key);
 		}
@@ -126,6 +128,7 @@ namespace UnityEngine
 			HashSet<GameObject> gone = new HashSet<GameObject>(dying.SelectMany(go => go.Hierarchy()));
 			objects.RemoveAll(gone.Contains);
 			dying.Clear();
+			Input.down.Clear();
 			time += Time.deltaTime;
 			frame++;
 			if (sceneToLoad != null) LoadScene(sceneToLoad);

@@ -37,16 +37,18 @@ namespace UnityEngine
 
 	public enum KeyCode { A, D, S, W, Space, Escape, Mouse1 }
 
-	/// <summary>Keys are held by name ("Space", "joystick button 0") until released.</summary>
+	/// <summary>Keys are held by name ("Space", "joystick button 0") until released; a key is down in the first frame it is held.</summary>
 	public static class Input
 	{
 		internal static readonly HashSet<string> held = new HashSet<string>();
+		internal static readonly HashSet<string> down = new HashSet<string>();
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		public static Vector3 mousePosition { get; internal set; }
 
 		public static bool GetKey(KeyCode key) => held.Contains(key.ToString());
 		public static bool GetKey(string name) => held.Contains(name);
+		public static bool GetKeyDown(KeyCode key) => down.Contains(key.ToString());
 		public static bool GetMouseButton(int button) => held.Contains("Mouse" + button);
 		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0;
 	}

@@ -49,12 +49,26 @@ namespace UnityEngine
 		public static implicit operator GUIStyle(string str) => new GUIStyle { name = str };
 	}
 
+	public class GUIContent
+	{
+		public string text;
+		public Texture image;
+
+		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
+	}
+
 	/// <summary>Immediate mode: each call records what it draws; a button under this frame's click returns true once.</summary>
 	public static class GUI
 	{
 		public static bool Button(Rect position, Texture image, GUIStyle style)
 		{
 			Driver.Draw("button " + image?.name + " \"" + style?.name + "\"", position);
+			return Driver.Clicked(position);
+		}
+
+		public static bool Button(Rect position, GUIContent content)
+		{
+			Driver.Draw("button " + content.image?.name + " \"" + content.text + "\"", position);
 			return Driver.Clicked(position);
 		}
 

@@ -75,6 +75,10 @@ namespace UnityEngine
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray.origin, ray.direction, out hitInfo);
 
+		/// <summary>Every object is on the Default layer, so a mask without it hits nothing.</summary>
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) =>
+			Raycast(ray, out hitInfo) && (layerMask & 1) != 0 && (hitInfo.point - ray.origin).magnitude <= maxDistance;
+
 		/// <summary>The nearest non-trigger collider along the ray; colliders that hold the origin are skipped.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
 		{
@@ -92,6 +96,7 @@ namespace UnityEngine
 				{
 					nearest = distance;
 					hitInfo.collider = c;
+					hitInfo.point = origin + d * distance;
 				}
 			}
 			return hitInfo.collider != null;
