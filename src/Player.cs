@@ -161,7 +161,7 @@ public class Player : MonoBehaviour {
 
 		foreach (GameObject go in GameObject.FindGameObjectsWithTag("Enemy"))
 		{
-			EnemyHandler handler = (EnemyHandler)go.GetComponent<EnemyHandler>();
+			EnemyHandler handler = go.GetComponent<EnemyHandler>();
 
 			if (handler != null && !handler.IsDead)
 			{
@@ -351,7 +351,7 @@ public class Player : MonoBehaviour {
 
 		foreach (GameObject go in enemies)
 		{
-			EnemyHandler handler = (EnemyHandler)go.GetComponent<EnemyHandler>();
+			EnemyHandler handler = go.GetComponent<EnemyHandler>();
 			handler.SetState(2);
 			handler.SetDecitionTime(60f);
 		}
@@ -370,8 +370,7 @@ public class Player : MonoBehaviour {
 
 			transform.position += direction * Time.deltaTime * speed;
 
-			Quaternion newRot = Quaternion.LookRotation(rotDirection);
-			transform.rotation = newRot;
+			transform.rotation = Quaternion.LookRotation(rotDirection);
 
 			if (transform.position.z != 0)
 			{
